@@ -71,7 +71,7 @@ public class Visoscriptas : MonoBehaviour
 
     void Greiciodidejimas()
     {
-        if (greitisvaziavimoivirsu > 15)
+        if (greitisvaziavimoivirsu >= 15)
         {
             greitisvaziavimoivirsu = 15;
         }
