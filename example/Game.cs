@@ -80,12 +80,25 @@ public static class Game
         return tap && key != null && Tap(key);
     }
 
-    // Taps the start key and then `taps` keys, lets the next one pass and waits for the dead canvas.
-    public static void Play(int taps)
+    // Closes the update notice where it shows (false where it has no exit button), taps the start key and then
+    // `taps` keys, lets the next one pass and waits for the dead canvas.
+    public static bool Play(int taps)
     {
+        Step(false);
+        if (Scene.MessageBoard.activeSelf)
+        {
+            Scene.MessageButtonAction();
+            if (!Scene.IsejimoMyg.activeSelf)
+            {
+                Console.WriteLine("The update is forced: the run ends at the update notice.");
+                return false;
+            }
+            Scene.MessageCanvasExit();
+        }
         var left = taps + 1;
         do if (Step(left > 0)) left--;
         while (!Scene.Deadcanvas.activeSelf);
+        return true;
     }
 
     public static void Launch()
@@ -104,7 +117,7 @@ public static class Game
                 Scene.RestartTheGame();
                 Host.Frame(1 / 60f);
             }
-            Play(int.Parse(args[game]));
+            if (!Play(int.Parse(args[game]))) return;
             Console.WriteLine($"Game {game + 1}: score {Scene.score.text}, best {Scene.highscore.text}");
         }
     }
