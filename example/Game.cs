@@ -1,5 +1,4 @@
 // The host's part: builds in code what Unity's scene 0 would hold, runs its frames and taps as a player would.
-// `dotnet run --project example -- 3 5` plays two games: the start key, then 3 keys, then 5.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -25,7 +24,6 @@ public static class Game
         start.transform.SetParent(scene.maincanvas.transform, false);
         start.GetComponent<RectTransform>().anchoredPosition = new Vector3(scene.ikspozicijos[0], -192.96f, 0);
         scene.starttextonbbutton = Child(start);
-        scene.starttextonbbutton.AddComponent<Text>().text = "Start";
         scene.Key = Key(0);
         Host.Remove(scene.Key);
         scene.uicanvas = new GameObject();
@@ -80,8 +78,7 @@ public static class Game
         return tap && key != null && Tap(key);
     }
 
-    // Closes the update notice where it shows (false where it has no exit button), taps the start key and then
-    // `taps` keys, lets the next one pass and waits for the dead canvas.
+    // Closes the update notice (false where it can't), taps the start key and `taps` keys, waits for the dead canvas.
     public static bool Play(int taps)
     {
         Step(false);

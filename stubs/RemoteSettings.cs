@@ -1,5 +1,4 @@
-// Stand-in for Unity's RemoteSettings: the server's answer is the file of key=value lines that $REMOTE_SETTINGS names.
-// Where none is named or it isn't there, the server is out of reach and Updated is not raised.
+// Stand-in for Unity's RemoteSettings server: its answer is the key=value file that $REMOTE_SETTINGS names.
 using System.Collections.Generic;
 using System.IO;
 

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine: the members that src/ calls, plus Host, which does what the Unity player
-// does around the scripts (the scene's objects, frames, invokes and scene loads). Nothing is drawn.
+// Stand-in for the Unity engine: what src/ calls, and Host, the player's part (scene, frames, invokes).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -17,15 +16,13 @@ public static class Host
     internal static float time;
     internal static int pending = -1;
 
-    // Drops every object of the scene and has the host's builder make scene i anew.
     public static void Load(int scene)
     {
         objects.Clear();
-        invokes.Clear();
         scenes[scene]();
     }
 
-    // Takes an object and its children out of the scene: how Destroy ends them and how the host keeps a prefab an asset.
+    // Takes an object and its children out of the scene: Destroy, and how the host keeps a prefab an asset.
     public static void Remove(GameObject gameObject)
     {
         objects.Remove(gameObject);
@@ -62,7 +59,7 @@ public class Object
     public static T[] FindObjectsOfType<T>() =>
         Host.objects.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<T>()).ToArray();
 
-    // A live copy of a GameObject with all its components and children; references into the original point into the copy.
+    // References into the original point into the copy.
     public static Object Instantiate(Object original)
     {
         var map = new Dictionary<Object, Object>();
@@ -85,12 +82,7 @@ public class Object
         return copy;
     }
 
-    public static void Destroy(Object obj)
-    {
-        var gameObject = (GameObject)obj;
-        gameObject.transform.parent?.children.Remove(gameObject.transform);
-        Host.Remove(gameObject);
-    }
+    public static void Destroy(Object obj) => Host.Remove((GameObject)obj);
 }
 
 public class GameObject : Object
@@ -153,7 +145,6 @@ public class Transform : Component
     // Keeps the local values (worldPositionStays false, the only way src/ calls it).
     public void SetParent(Transform p, bool worldPositionStays)
     {
-        parent?.children.Remove(this);
         parent = p;
         p.children.Add(this);
     }

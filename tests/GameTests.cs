@@ -17,8 +17,7 @@ public class GameTests : SceneTest
             for (var i = 1; i < keys.Length; i++)
                 Assert.NotEqual(keys[i - 1].transform.position.x, keys[i].transform.position.x);
         }
-        Assert.Equal("0", Game.Scene.Taskai.text);
-        Assert.False(Game.Scene.Deadcanvas.activeSelf);
+        Assert.Equal(("0", false), (Game.Scene.Taskai.text, Game.Scene.Deadcanvas.activeSelf));
     }
 
     [Fact]
@@ -29,10 +28,11 @@ public class GameTests : SceneTest
         Assert.False(Game.Tap(Keys()[1]));
         Assert.True(Game.Tap(Keys()[0]));
         Game.Step(false);
-        var music = Game.Scene.MainMusicPlayer.GetComponent<AudioSource>();
-        Assert.Equal("1", Game.Scene.Taskai.text);
-        Assert.Equal((true, Game.Scene.MusicStartTime), (music.isPlaying, music.time));
-        Assert.False(Game.Scene.starttextonbbutton.activeSelf);
+        var scene = Game.Scene;
+        var music = scene.MainMusicPlayer.GetComponent<AudioSource>();
+        Assert.Equal("1", scene.Taskai.text);
+        Assert.Equal((true, scene.MusicStartTime), (music.isPlaying, music.time));
+        Assert.False(scene.starttextonbbutton.activeSelf);
         Assert.True(CameraY > 0);
     }
 
@@ -87,8 +87,6 @@ public class GameTests : SceneTest
         Game.Scene.RestartTheGame();
         Game.Step(false);
         Game.Step(false);
-        Assert.Equal("0", Game.Scene.Taskai.text);
-        Assert.Equal(6, Keys().Length);
-        Assert.False(Game.Scene.Deadcanvas.activeSelf);
+        Assert.Equal(("0", 6, false), (Game.Scene.Taskai.text, Keys().Length, Game.Scene.Deadcanvas.activeSelf));
     }
 }

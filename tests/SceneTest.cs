@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts from a fresh scene 0 of the example, a PlayerPrefs file of its own and no remote settings.
+// Each test: a fresh scene, a PlayerPrefs file of its own, no remote settings.
 public abstract class SceneTest
 {
     protected readonly StringWriter output = new StringWriter();
@@ -18,6 +18,13 @@ public abstract class SceneTest
         Environment.SetEnvironmentVariable("REMOTE_SETTINGS", null);
         Console.SetOut(output);
         Game.Launch();
+    }
+
+    protected static void Settings(string lines)
+    {
+        var path = Path.GetTempFileName();
+        File.WriteAllText(path, lines);
+        Environment.SetEnvironmentVariable("REMOTE_SETTINGS", path);
     }
 
     protected static float CameraY => Camera.main.transform.position.y;

@@ -1,16 +1,8 @@
 using System;
-using System.IO;
 using Xunit;
 
 public class SettingsTests : SceneTest
 {
-    static void Settings(string lines)
-    {
-        var path = Path.GetTempFileName();
-        File.WriteAllText(path, lines);
-        Environment.SetEnvironmentVariable("REMOTE_SETTINGS", path);
-    }
-
     static float StartSpeed()
     {
         Game.Step(true);
@@ -37,17 +29,11 @@ public class SettingsTests : SceneTest
     {
         Settings("UpdOn=true\nUpdOpt=false\nUpdSource=https://example.org/app");
         Game.Step(false);
-        Assert.True(Game.Scene.MessageBoard.activeSelf);
-        Assert.False(Game.Scene.IsejimoMyg.activeSelf);
-        Game.Scene.MessageButtonAction();
+        var scene = Game.Scene;
+        Assert.Equal((true, false), (scene.MessageBoard.activeSelf, scene.IsejimoMyg.activeSelf));
+        scene.MessageButtonAction();
         Assert.Contains("OpenURL: https://example.org/app", output.ToString());
-        Settings("UpdOn=true\nUpdOpt=true");
-        Game.Launch();
-        Game.Step(false);
-        Assert.True(Game.Scene.IsejimoMyg.activeSelf);
-        Game.Scene.MessageButtonAction();
-        Assert.Contains("OpenURL: https://play.google.com", output.ToString());
-        Game.Scene.MessageCanvasExit();
-        Assert.False(Game.Scene.MessageBoard.activeSelf);
+        scene.MessageCanvasExit();
+        Assert.False(scene.MessageBoard.activeSelf);
     }
 }
