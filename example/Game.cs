@@ -71,11 +71,12 @@ public static class Game
     public static bool Step(bool tap)
     {
         Host.Frame(1 / 60f);
+        if (!tap) return false;
         var camera = Camera.main.transform.position.y;
         var key = Object.FindObjectsOfType<Paspaudimas>()
             .Where(k => k.GetComponent<Button>().interactable && Math.Abs(k.transform.position.y - camera) <= 5)
             .OrderBy(k => k.transform.position.y).FirstOrDefault();
-        return tap && key != null && Tap(key);
+        return key != null && Tap(key);
     }
 
     // Closes the update notice (false where it can't), taps the start key and `taps` keys, waits for the dead canvas.
