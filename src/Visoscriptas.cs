@@ -133,7 +133,7 @@ public class Visoscriptas : MonoBehaviour
             z = UnityEngine.Random.Range(0, 4); // keyikspozicijos Array turi 4 pozicijas.
         }
         pozkeyY += 127.1f;
-        GameObject btn = Instantiate(Key) as GameObject;
+        GameObject btn = Instantiate(Key);
         btn.GetComponent<RectTransform>().anchoredPosition = new Vector3(ikspozicijos[z], pozkeyY, transform.position.z);
         btn.transform.SetParent(maincanvas.transform, false);
     }

@@ -60,15 +60,15 @@ public class Object
         Host.objects.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<T>()).ToArray();
 
     // References into the original point into the copy.
-    public static Object Instantiate(Object original)
+    public static T Instantiate<T>(T original) where T : Object
     {
         var map = new Dictionary<Object, Object>();
-        var copy = Copy((GameObject)original, map);
+        var copy = Copy(original as GameObject, map);
         foreach (var o in map.Values)
             for (var type = o.GetType(); type != typeof(Object); type = type.BaseType)
                 foreach (var field in type.GetFields(Members | BindingFlags.DeclaredOnly))
                     if (field.GetValue(o) is Object value && map.TryGetValue(value, out var mapped)) field.SetValue(o, mapped);
-        return copy;
+        return (T)(Object)copy;
     }
 
     static GameObject Copy(GameObject original, Dictionary<Object, Object> map)
