@@ -13,7 +13,7 @@ public class Visoscriptas : MonoBehaviour
 {
     float y;
     int buvusipos;
-    int z;
+    int pos;
     public GameObject Key;
     public float[] ikspozicijos;
     public GameObject maincanvas;
@@ -127,14 +127,14 @@ public class Visoscriptas : MonoBehaviour
 
     void sukurkplyta()
     {
-        buvusipos = z;
-        while (z == buvusipos)
+        buvusipos = pos;
+        while (pos == buvusipos)
         {
-            z = UnityEngine.Random.Range(0, 4); // keyikspozicijos Array turi 4 pozicijas.
+            pos = UnityEngine.Random.Range(0, 4); // ikspozicijos Array turi 4 pozicijas.
         }
         pozkeyY += 127.1f;
         GameObject btn = Instantiate(Key);
-        btn.GetComponent<RectTransform>().anchoredPosition = new Vector3(ikspozicijos[z], pozkeyY, transform.position.z);
+        btn.GetComponent<RectTransform>().anchoredPosition = new Vector3(ikspozicijos[pos], pozkeyY, transform.position.z);
         btn.transform.SetParent(maincanvas.transform, false);
     }
 
