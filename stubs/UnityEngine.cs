@@ -63,7 +63,7 @@ public class Object
     public static T Instantiate<T>(T original) where T : Object
     {
         var map = new Dictionary<Object, Object>();
-        var copy = Copy(original as GameObject, map);
+        var copy = Copy((GameObject)(Object)original, map);
         foreach (var o in map.Values)
             for (var type = o.GetType(); type != typeof(Object); type = type.BaseType)
                 foreach (var field in type.GetFields(Members | BindingFlags.DeclaredOnly))
